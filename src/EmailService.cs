@@ -25,6 +25,9 @@ namespace GALREVAN.EmailService
 
         public string Name { get; set; }
         public string Sender { get; set; }
+
+        public string Host { get; set; }
+        public int Port { get; set; }
     }
 
     /// <summary>
